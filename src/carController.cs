@@ -31,6 +31,7 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 	// Use this for initialization
 	void Start () {
 		base.Start();
+		health = maxHealth;
 		
 		Main.instance.raceCam.target = cameraAnchor;
 		Main.instance.raceCam.transform.position = cameraAnchor.transform.position+(Vector3.up*5);
@@ -146,6 +147,8 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 				handbrake = 1;
 			}
 		}
+		newSteering = steerLeft ? -1 : (steerRight ? 1 : 0);
+		steerInput = newSteering;
 		}
 		brake = brake;
 		handbrake = handbrake;
