@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
 	}
 
 	public struct Vector3 {
@@ -121,7 +120,6 @@ namespace UnityEngine {
 		internal static System.Random generator = new System.Random(0);
 		public static float value { get { return (float)generator.NextDouble(); } }
 		public static int Range(int min, int max) { return max > min ? generator.Next(min, max) : min; }
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 
 	public static class Time {
