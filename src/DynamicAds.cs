@@ -105,6 +105,11 @@ public class DynamicAds : MonoBehaviour {
 	/// </summary>
 	float waitTimer = 5;
 	
+	/// <summary>
+	/// How many reloads are running inside each other, so each slot is tried once before giving up
+	/// </summary>
+	int reloadDepth;
+	
 	void Start () {
 		loadedAd = false;
 		showAd = autoShowAd;
@@ -166,8 +171,9 @@ public class DynamicAds : MonoBehaviour {
 	void reloadAdvert()
 	{
 		// Reload adverts here if download failed...
-		if(slotsList.Count > 0)
+		if(slotsList.Count > reloadDepth)
 		{
+			reloadDepth++;
 			currentQueue = (++currentQueue) % slotsList.Count;
 			slotIdReference = slotsList[currentQueue];
 			if(slotIdReference.Contains("Fallback"))
@@ -176,6 +182,7 @@ public class DynamicAds : MonoBehaviour {
 				slotIdReference = slotsList[currentQueue];
 			}
 			ReloadAdWithSlotId(slotIdReference);
+			reloadDepth--;
 		}
 	}
 	
@@ -260,15 +267,15 @@ public class DynamicAds : MonoBehaviour {
 		// Instantly show this is clicked feedback
 		this.gameObject.transform.localScale = largeScale;
 		
-		// If we have an ad, and have a close button
-		if(loadedAd && meshRender.enabled && isFullScreen)
-			Hide();
-		
 		// Report the click with Google Analytics
 		GoogleAnalytics.Instance.LogEvent("House Ad Clicked",slotIdReference, url, 0);
 		Debug.Log("Advert URL: " + url);
 		
 		AVHouseAdInterface.OpenHouseAdUrl(url, slotIdReference);
+		
+		// If we have an ad, and have a close button
+		if(loadedAd && meshRender.enabled && isFullScreen)
+			Hide();
 	}
 	
 	void OnMouseUp()

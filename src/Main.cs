@@ -16,6 +16,7 @@ public class Main : MonoBehaviour {
 	public tk2dSprite muteBut;
 	bool isMusic=true;
 	AudioSource currentMusic;
+	GameObject currentLevel;
 	public bool useAccelerometer;
 	bool adCountDown;
 	public bool showAdvertNow=true;
@@ -58,7 +59,9 @@ public class Main : MonoBehaviour {
 			if(carControl == null){
 				carControl = (carController)Instantiate(vehicle);
 			}
-			Instantiate(level);
+			if(currentLevel == null){
+				currentLevel = (GameObject)Instantiate(level);
+			}
 			gameScreen.SetActive(true);
 			break;
 		case "restart":

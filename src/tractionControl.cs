@@ -68,6 +68,8 @@ public class tractionControl : MonoBehaviour {
 			}else{
 				wheel.wheelGrip = oldGrip;
 				other.wheelGrip = oldGrip2;
+				wheel.sideGrip = oldSideGrip;
+				other.sideGrip = oldSideGrip2;
 			}
 		}
 	}

@@ -109,10 +109,15 @@ public class CarTests : SceneTest {
 		EngineLoop.Frame();
 		Assert.Equal(0.8f, wheel.wheelGrip, 3);
 		Assert.Equal(0.8f, other.wheelGrip, 3);
+		wheel.slipRatio = 0.2f;
+		other.slipVelo = 0.1f;
+		EngineLoop.Frame();
 		wheel.steering = -1;
 		EngineLoop.Frame();
 		Assert.Equal(1, wheel.wheelGrip, 3);
 		Assert.Equal(1, other.wheelGrip, 3);
+		Assert.Equal(1, wheel.sideGrip, 3);
+		Assert.Equal(1, other.sideGrip, 3);
 	}
 
 	static void Touch(int finger, float x, float y, TouchPhase phase) {

@@ -62,7 +62,9 @@ public class ExtrasTests : SceneTest {
 		ad.gameObject.SendMessage("OnMouseUp");
 		Assert.Equal(new Vector3(1.28f, 1, 1.28f), ad.transform.localScale);
 		ad.isFullScreen = true;
+		printed.GetStringBuilder().Clear();
 		ad.gameObject.SendMessage("OnMouseDown");
+		Assert.Contains("House ad: open com.evratro.trackracing3d from Slot1", printed.ToString());
 		Assert.False(mesh.enabled || ad.closeButton.activeSelf);
 		Assert.Same(second, mesh.material.mainTexture);
 		ad.Hide();
@@ -77,6 +79,14 @@ public class ExtrasTests : SceneTest {
 		DynamicAds ad = HouseAd("Slot", true);
 		EngineLoop.Frame();
 		Assert.Same(other, ad.GetComponent<MeshRenderer>().material.mainTexture);
+
+		EngineLoop.Clear();
+		AVHouseAdManager.Manager = new AVHouseAdManager();
+		Advert("Slot1", "com.evratro.hillclimb");
+		Advert("Slot2", "com.evratro.hillclimb");
+		ad = HouseAd("Slot", true);
+		EngineLoop.Frame();
+		Assert.Same(ad.defaultIcon, ad.GetComponent<MeshRenderer>().material.mainTexture);
 
 		EngineLoop.Clear();
 		AVHouseAdManager.Manager = new AVHouseAdManager();

@@ -26,10 +26,18 @@ public class GameFlowTests : SceneTest {
 		Assert.Equal(car.cameraAnchor.position + Vector3.up * 5, main.raceCam.transform.position);
 		Assert.True(main.gameScreen.activeSelf);
 		Assert.False(GameScene.menu.gameObject.activeSelf);
+		main.level.AddComponent<LevelCopy>();
+		LevelCopy.made = 0;
 		GameScene.Tap("main menu");
 		GameScene.Tap("start game");
 		EngineLoop.Frame();
 		Assert.Same(car, main.carControl);
+		Assert.Equal(0, LevelCopy.made);
+	}
+
+	class LevelCopy : MonoBehaviour {
+		public static int made;
+		void Awake() { made++; }
 	}
 
 	[Fact]
