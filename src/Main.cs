@@ -50,7 +50,7 @@ public class Main : MonoBehaviour {
 		switch(buttonID){
 		case "main menu":
 			gameScreen.SetActive(false);
-			menuInterface.setupMenu(0);
+			menuInterface.setupMenu(menuInterfaces.MAIN_MENU);
 			break;
 		case "start game":
 			adCountDown=true;
@@ -95,7 +95,7 @@ public class Main : MonoBehaviour {
 			break;
 		case "exit game":
 			showAdvertNow =true;
-			menuInterface.setupMenu(1);
+			menuInterface.setupMenu(menuInterfaces.EXITGAME);
 			break;
 		case "screenshot":
 			break;
