@@ -209,7 +209,6 @@ public class DynamicAds : MonoBehaviour {
 	{
 		transform.localScale = new Vector3(1,1,1);
 		meshRender.material.mainTexture = texture;
-		Vector2 halfTexture = new Vector2(texture.width * 0.9f, texture.height * 0.9f); 
 		float scaleX = texture.width / (100 * meshRender.bounds.size.x);
 		float scaleZ = texture.height / (100 * meshRender.bounds.size.y);
 		Vector3 scale = new Vector3(scaleX * scaleAd, 1, scaleZ * scaleAd);
@@ -327,7 +326,7 @@ public class DynamicAds : MonoBehaviour {
 				nextHouseAdIncrement = 1;
 				slot = adSlotPrefix + nextHouseAdIncrement;
 			}
-			ReloadAdWithSlotId(adSlotPrefix + nextHouseAdIncrement);
+			ReloadAdWithSlotId(slot);
 		}
 	}
 	
@@ -339,7 +338,7 @@ public class DynamicAds : MonoBehaviour {
 	{
 		loadedAd = false;
 		AVHouseAd advert = AVHouseAdManager.Manager.GetAdvertAtSlot(slot);
-		bool usingAdvert = !(advert == null);
+		bool usingAdvert = advert != null;
 		if(!usingAdvert)
 		{
 			Debug.Log("Dynamic Ad: Ad slot '"+ slot + "' was not found!");

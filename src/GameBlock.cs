@@ -50,7 +50,7 @@ public class GameBlock : MonoBehaviour {
 		if(forceDropTime > 0){
 			dropTimerMax = forceDropTime;
 		}else{
-			dropTimerMax = 0.1f + ((float)Random.value/8);
+			dropTimerMax = 0.1f + (Random.value/8);
 		}
 		gameObject.SetActive(false);
 		if(rigidbody!=null && !rigidbody.isKinematic){
@@ -67,7 +67,7 @@ public class GameBlock : MonoBehaviour {
 		dropTimer = 0;
 		Vector3 init = transform.position;
 		dropTargetInit = init.y;
-		dropTimerMax = 0.3f + ((float)Random.value);
+		dropTimerMax = 0.3f + Random.value;
 		if(rigidbody!=null){
 			rigidbody.isKinematic = true;
 		}

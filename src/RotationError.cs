@@ -8,11 +8,10 @@ public class RotationError : MonoBehaviour {
 	}
 	
 	void Update () {
-		float x1 = 0;
-		Vector3 y1 = Vector3.left;
-		checker.rotation.ToAngleAxis(out x1,out y1);
-		float y2 = Vector3.Angle(checker.up,Vector3.up);
+		float angle;
+		Vector3 axis;
+		checker.rotation.ToAngleAxis(out angle,out axis);
 		transform.rotation = checker.rotation;
-		transform.Rotate(Vector3.up*x1);
+		transform.Rotate(Vector3.up*angle);
 	}
 }

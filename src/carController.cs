@@ -97,10 +97,9 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 	}
 	
 	private void initGameOver(bool smoking) {
-		float speed = rigidbody.velocity.magnitude;
 		health--;
 		
-		prevSpeed = speed;
+		prevSpeed = rigidbody.velocity.magnitude;
 		isCollision = true;
 		
 		if (health <= 0){
@@ -126,7 +125,6 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 	void Update () {		
 		BrakePressed = false;
 		ThrottlePressed = false;
-		float newSteering;
 		
 		handbrake = 0;
 		if (enableInput){
@@ -147,11 +145,8 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 				handbrake = 1;
 			}
 		}
-		newSteering = steerLeft ? -1 : (steerRight ? 1 : 0);
-		steerInput = newSteering;
+		steerInput = steerLeft ? -1 : (steerRight ? 1 : 0);
 		}
-		brake = brake;
-		handbrake = handbrake;
 		
 		if (isCollision){
 			isCollision = false;
