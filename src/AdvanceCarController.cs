@@ -25,54 +25,54 @@ public class AdvanceCarController : RacingGameKit.RGKCar.CarControllers.RGKCar_C
 	}
 
 	void Update(){
-		int a = Input.touchCount;
-		if(a == 0){
+		int count = Input.touchCount;
+		if(count == 0){
 			steerGUI.gameObject.SetActive(false);
 			accelGUI.gameObject.SetActive(false);
 			accelTouchID=-1;
 			steerTouchID=-1;
 		}else{
-			while(a > 0){
-				a --;
-				Touch t = Input.touches[a];
-				Vector2 touchPos = t.position;
-				switch(t.phase){
+			while(count > 0){
+				count --;
+				Touch touch = Input.touches[count];
+				Vector2 touchPos = touch.position;
+				switch(touch.phase){
 				case TouchPhase.Began:
 					if(touchPos.x <= Screen.width/2){
-						if(steerTouchID<0 && t.fingerId != accelTouchID){
-							Vector3 st = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
-							st.x -=steer;
-							st.z = 0;
-							steerGUI.transform.position = st;
+						if(steerTouchID<0 && touch.fingerId != accelTouchID){
+							Vector3 worldPos = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
+							worldPos.x -=steer;
+							worldPos.z = 0;
+							steerGUI.transform.position = worldPos;
 							steerGUI.init();
-							steerTouchID = t.fingerId;
+							steerTouchID = touch.fingerId;
 							steerCounter=0.5f;
 						}
 					}else{
-						if(accelTouchID < 0 && t.fingerId!=steerTouchID){
-							Vector3 st = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
-							st.y-=throttleInput;
-							st.z=0;
-							accelGUI.transform.position = st;
+						if(accelTouchID < 0 && touch.fingerId!=steerTouchID){
+							Vector3 worldPos = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
+							worldPos.y-=throttleInput;
+							worldPos.z=0;
+							accelGUI.transform.position = worldPos;
 							accelGUI.init();
-							accelTouchID = t.fingerId;
+							accelTouchID = touch.fingerId;
 						}
 					}
 				break;
 				case TouchPhase.Moved:
-					if(t.fingerId == steerTouchID){
-						Vector3 st = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
-						steerGUI.updateTouch(st);
-					}else if(t.fingerId == accelTouchID){
-						Vector3 st = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
-						accelGUI.updateTouch(st);
+					if(touch.fingerId == steerTouchID){
+						Vector3 worldPos = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
+						steerGUI.updateTouch(worldPos);
+					}else if(touch.fingerId == accelTouchID){
+						Vector3 worldPos = cam.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,0));
+						accelGUI.updateTouch(worldPos);
 					}
 				break;
 				case TouchPhase.Ended:
-					if(t.fingerId == steerTouchID){
+					if(touch.fingerId == steerTouchID){
 						steerGUI.gameObject.SetActive(false);
 						steerTouchID=-1;
-					}else if(t.fingerId == accelTouchID){
+					}else if(touch.fingerId == accelTouchID){
 						accelGUI.gameObject.SetActive(false);
 						accelTouchID=-1;
 					}
