@@ -3,7 +3,7 @@ using Xunit;
 
 public class CarTests : SceneTest {
 	[Fact]
-	public void J11_HitsThroughTheBodyCostHealthAndTheLastObstacleSmokes() {
+	public void HitsThroughTheBodyCostHealthAndTheLastObstacleSmokes() {
 		carController car = StartGame();
 		GameObject body = GameScene.Add<damageTransfer>("Body", car.transform).gameObject;
 		body.GetComponent<damageTransfer>().transferTarget = car;
@@ -23,7 +23,7 @@ public class CarTests : SceneTest {
 	}
 
 	[Fact]
-	public void J11_HealthLostOnAHumanGivesNoSmoke() {
+	public void HealthLostOnAHumanGivesNoSmoke() {
 		carController car = StartGame();
 		car.checkImpact(Hit("Human", 3));
 		car.checkImpact(Hit("Human", 3));
@@ -32,7 +32,7 @@ public class CarTests : SceneTest {
 	}
 
 	[Fact]
-	public void J12_WaterSplashesOnceAndHoldsTheFall() {
+	public void WaterSplashesOnceAndHoldsTheFall() {
 		carController car = StartGame();
 		Collider water = Water();
 		car.gameObject.SendMessage("OnTriggerEnter", water);
@@ -52,7 +52,7 @@ public class CarTests : SceneTest {
 	}
 
 	[Fact]
-	public void J13_StopCarBrakesAndTakesTheInputAway() {
+	public void StopCarBrakesAndTakesTheInputAway() {
 		carController car = StartGame();
 		car.throttleInput = 1;
 		car.stopCar();
@@ -67,7 +67,7 @@ public class CarTests : SceneTest {
 	}
 
 	[Fact]
-	public void J14_LightsFollowTheControllerSpeedAndDragFollowTheBody() {
+	public void LightsFollowTheControllerSpeedAndDragFollowTheBody() {
 		carController car = StartGame();
 		GameScene.buttons["brake"].Press();
 		EngineLoop.Frames(2);
@@ -88,7 +88,7 @@ public class CarTests : SceneTest {
 	}
 
 	[Fact]
-	public void J15_TractionControlChangesGripWhenSlidingAgainstTheSteering() {
+	public void TractionControlChangesGripWhenSlidingAgainstTheSteering() {
 		carController car = StartGame();
 		RacingGameKit.RGKCar.RGKCar_Wheel wheel = car.backWheelL, other = car.backWheelR;
 		car.rigidbody.velocity = new Vector3(1, 0, 1);
@@ -126,7 +126,7 @@ public class CarTests : SceneTest {
 	}
 
 	[Fact]
-	public void J16_TouchHalvesSteerAndWorkThePedal() {
+	public void TouchHalvesSteerAndWorkThePedal() {
 		AdvanceCarController car = Add<AdvanceCarController>("Car");
 		car.gameObject.AddComponent<RacingGameKit.RGKCar.RGKCar_Engine>();
 		car.gameObject.AddComponent<Rigidbody>();
@@ -163,7 +163,7 @@ public class CarTests : SceneTest {
 	}
 
 	[Fact]
-	public void J17_SteeringWheelTurnsWithTheFingerAndSpringsBack() {
+	public void SteeringWheelTurnsWithTheFingerAndSpringsBack() {
 		carController car = StartGame();
 		Touch(0, 820, 240, TouchPhase.Began);
 		Touch(0, 400, 340, TouchPhase.Moved);

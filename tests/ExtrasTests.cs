@@ -3,7 +3,7 @@ using Xunit;
 
 public class ExtrasTests : SceneTest {
 	[Fact]
-	public void J30_StarsLightOneByOneUpToTheTarget() {
+	public void StarsLightOneByOneUpToTheTarget() {
 		starCounter stars = Add<starCounter>("Stars");
 		stars.star1 = Add<tk2dSprite>("Star 1");
 		stars.star2 = Add<tk2dSprite>("Star 2");
@@ -39,7 +39,7 @@ public class ExtrasTests : SceneTest {
 	}
 
 	[Fact]
-	public void J31_HouseAdShowsItsSlotOpensOnClickAndHidesToTheNextSlot() {
+	public void HouseAdShowsItsSlotOpensOnClickAndHidesToTheNextSlot() {
 		AVHouseAdManager.Manager = new AVHouseAdManager();
 		DynamicAds ad = HouseAd("Slot", true);
 		ad.closeButton = new GameObject("Close");
@@ -72,7 +72,7 @@ public class ExtrasTests : SceneTest {
 	}
 
 	[Fact]
-	public void J31_TheGamesOwnAdvertIsSkippedAndSlotsRotateWhileNoneLoads() {
+	public void TheGamesOwnAdvertIsSkippedAndSlotsRotateWhileNoneLoads() {
 		AVHouseAdManager.Manager = new AVHouseAdManager();
 		Texture2D other = Advert("Slot2", "com.evratro.other");
 		Advert("Slot1", "com.evratro.hillclimb");
@@ -109,7 +109,7 @@ public class ExtrasTests : SceneTest {
 	}
 
 	[Fact]
-	public void J32_ScreenshotTogglesObjectsForOneFrame() {
+	public void ScreenshotTogglesObjectsForOneFrame() {
 		ScreenShooter shooter = Add<ScreenShooter>("Shooter");
 		GameObject hud = new GameObject("HUD"), logo = new GameObject("Logo");
 		logo.SetActive(false);
@@ -127,7 +127,7 @@ public class ExtrasTests : SceneTest {
 	}
 
 	[Fact]
-	public void J33_BloomBlitsTheImageThroughItsMaterial() {
+	public void BloomBlitsTheImageThroughItsMaterial() {
 		BloomShader bloom = Add<BloomShader>("Camera");
 		bloom.bloomMaterial = new Material { name = "Bloom" };
 		bloom.gameObject.SendMessage("OnRenderImage", new RenderTexture(800, 480) { name = "frame" }, new RenderTexture(800, 480) { name = "screen" });

@@ -3,7 +3,7 @@ using Xunit;
 
 public class GameFlowTests : SceneTest {
 	[Fact]
-	public void J1_MainMenuHidesTheGameAndSwapsToTheMenuTune() {
+	public void MainMenuHidesTheGameAndSwapsToTheMenuTune() {
 		StartGame();
 		AudioSource levelTune = Add<AudioSource>("Level Tune");
 		main.swapMusic(levelTune);
@@ -18,7 +18,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J2_StartGameMakesTheCarOnceAndShowsTheGameScreen() {
+	public void StartGameMakesTheCarOnceAndShowsTheGameScreen() {
 		carController car = StartGame();
 		Assert.NotNull(car);
 		Assert.Equal("Car(Clone)", car.name);
@@ -41,7 +41,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J2_InterstitialsComeEvery45SecondsOfPlay() {
+	public void InterstitialsComeEvery45SecondsOfPlay() {
 		StartGame();
 		Run(3);
 		Assert.Contains("interstitial shown", printed.ToString());
@@ -53,7 +53,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J3_RestartMakesANewCarAndRetargetsTheCamera() {
+	public void RestartMakesANewCarAndRetargetsTheCamera() {
 		carController old = StartGame();
 		main.sea.fallUnder = true;
 		main.raceCam.enabled = false;
@@ -67,7 +67,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J4_MusicButtonMutesAndPlaysTheMenuTune() {
+	public void MusicButtonMutesAndPlaysTheMenuTune() {
 		main = GameScene.Build();
 		EngineLoop.Frame();
 		GameScene.Tap("Music");
@@ -85,7 +85,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J5_TiltAndTouchChooseTheControls() {
+	public void TiltAndTouchChooseTheControls() {
 		main = GameScene.Build();
 		EngineLoop.Frame();
 		GameScene.Tap("tilt");
@@ -95,7 +95,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J6_ExitShowsThePanelAndAsksForAnInterstitialThenQuits() {
+	public void ExitShowsThePanelAndAsksForAnInterstitialThenQuits() {
 		StartGame();
 		Run(3);
 		Assert.False(main.showAdvertNow);
@@ -109,7 +109,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J7_MapTogglesBetweenSmallAndBigAndShowsTheCar() {
+	public void MapTogglesBetweenSmallAndBigAndShowsTheCar() {
 		carController car = StartGame();
 		GameScene.Tap("toggleMap");
 		Run(1);
@@ -131,7 +131,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J8_LinksOpenTheStoreAndShareTheGame() {
+	public void LinksOpenTheStoreAndShareTheGame() {
 		main = GameScene.Build();
 		EngineLoop.Frame();
 		GameScene.Tap("moreGames");
@@ -141,7 +141,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J9_BannerAtStartInterstitialAfterTheDelayAndOnEveryThirdRetry() {
+	public void BannerAtStartInterstitialAfterTheDelayAndOnEveryThirdRetry() {
 		main = GameScene.Build();
 		EngineLoop.Frame();
 		Assert.Contains("banner shown at eAdConfigTopCenter", printed.ToString());
@@ -158,7 +158,7 @@ public class GameFlowTests : SceneTest {
 	}
 
 	[Fact]
-	public void J10_PedalsAndSteerButtonsDriveByGear() {
+	public void PedalsAndSteerButtonsDriveByGear() {
 		carController car = StartGame();
 		GameScene.buttons["accel"].Press();
 		EngineLoop.Frame();

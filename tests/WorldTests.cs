@@ -9,7 +9,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J18_SeaFollowsTheCarAndSinksACarBelowIt() {
+	public void SeaFollowsTheCarAndSinksACarBelowIt() {
 		carController car = StartGame();
 		car.transform.position = new Vector3(30, 5, 12);
 		EngineLoop.Frame();
@@ -31,7 +31,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J19_UnderwaterOverlayAndFilterThenDropsAndAFade() {
+	public void UnderwaterOverlayAndFilterThenDropsAndAFade() {
 		StartGame();
 		GameCamera camera = main.raceCam.GetComponent<GameCamera>();
 		main.raceCam.gameObject.SendMessage("OnTriggerEnter", Water());
@@ -51,7 +51,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J20_WaterDropsLandOnScreenLiveAndFadeOut() {
+	public void WaterDropsLandOnScreenLiveAndFadeOut() {
 		tk2dSprite sprite = Add<tk2dSprite>("Drop");
 		sprite.gameObject.AddComponent<waterDropHandler>();
 		EngineLoop.Frame();
@@ -69,7 +69,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J21_RainFollowsTheCameraFlashesAndDrops() {
+	public void RainFollowsTheCameraFlashesAndDrops() {
 		StartGame();
 		rainHandler rain = Add<rainHandler>("Rain");
 		rain.light = rain.gameObject.AddComponent<Light>();
@@ -90,7 +90,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J22_JumpGivesSlowMotionTheEagleAndAViewOfTheCar() {
+	public void JumpGivesSlowMotionTheEagleAndAViewOfTheCar() {
 		carController car = StartGame();
 		jumpCamera jump = Add<jumpCamera>("Jump");
 		jump.gameObject.AddComponent<BoxCollider>();
@@ -116,7 +116,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J23_AnimalsFleeAreCrushedGoHomeAndWander() {
+	public void AnimalsFleeAreCrushedGoHomeAndWander() {
 		carController car = StartGame();
 		Animal animal = Add<Animal>("Rabbit");
 		animal.gameObject.AddComponent<Rigidbody>();
@@ -147,7 +147,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J24_BirdsTakeOffFlyAndGoHomeWhenFarAway() {
+	public void BirdsTakeOffFlyAndGoHomeWhenFarAway() {
 		carController car = StartGame();
 		birdHandler bird = Add<birdHandler>("Bird");
 		bird.gameObject.AddComponent<Animation>();
@@ -177,7 +177,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J25_PropsAreKnockedLooseByAHardHitAndComeBackWhenTheCarIsFar() {
+	public void PropsAreKnockedLooseByAHardHitAndComeBackWhenTheCarIsFar() {
 		carController car = StartGame();
 		destructable prop = Add<destructable>("Barrel");
 		AudioSource crash = prop.gameObject.AddComponent<AudioSource>();
@@ -203,7 +203,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J26_GameBlocksHideDropInAndLeave() {
+	public void GameBlocksHideDropInAndLeave() {
 		GameBlock block = Add<GameBlock>("Block");
 		block.gameObject.AddComponent<Rigidbody>();
 		Rigidbody crate = GameScene.Add<Rigidbody>("Crate", block.transform);
@@ -228,7 +228,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J27_LightsFlicker() {
+	public void LightsFlicker() {
 		Light siren = Add<emergencyLight>("Siren").gameObject.AddComponent<Light>();
 		Renderer neon = Add<lightFlicker>("Neon").gameObject.AddComponent<MeshRenderer>();
 		Projector projector = Add<projectorFlicker>("Projector").gameObject.AddComponent<Projector>();
@@ -241,7 +241,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J28_SparksAndTextFadeAway() {
+	public void SparksAndTextFadeAway() {
 		GameObject spark = Add<SparkDestroy>("Spark").gameObject;
 		tk2dTextMesh text = Add<tk2dTextMesh>("Score");
 		text.useGradient = true;
@@ -260,7 +260,7 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void J29_OrientationHelpers() {
+	public void OrientationHelpers() {
 		StartGame();
 		facingCamera sign = Add<facingCamera>("Sign");
 		sign.transform.position = main.raceCam.transform.position + new Vector3(10, 0, 0);
